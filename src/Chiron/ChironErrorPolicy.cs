@@ -30,8 +30,11 @@ public sealed class ChironErrorPolicy : IEquatable<ChironErrorPolicy>, IStructur
 
   [DebuggerBrowsable(DebuggerBrowsableState.Never)]
   [DebuggerNonUserCode]
-  [CompilationMapping(SourceConstructFlags.UnionCase, 0)]
-  public static ChironErrorPolicy StopOnFirstError => _unique_StopOnFirstError;
+  public static ChironErrorPolicy StopOnFirstError
+  {
+    [CompilationMapping(SourceConstructFlags.UnionCase, 0)]
+    get => _unique_StopOnFirstError;
+  }
 
   [DebuggerBrowsable(DebuggerBrowsableState.Never)]
   [DebuggerNonUserCode]
@@ -39,8 +42,11 @@ public sealed class ChironErrorPolicy : IEquatable<ChironErrorPolicy>, IStructur
 
   [DebuggerBrowsable(DebuggerBrowsableState.Never)]
   [DebuggerNonUserCode]
-  [CompilationMapping(SourceConstructFlags.UnionCase, 1)]
-  public static ChironErrorPolicy ContinueOnError => _unique_ContinueOnError;
+  public static ChironErrorPolicy ContinueOnError
+  {
+    [CompilationMapping(SourceConstructFlags.UnionCase, 1)]
+    get => _unique_ContinueOnError;
+  }
 
   [DebuggerBrowsable(DebuggerBrowsableState.Never)]
   [DebuggerNonUserCode]

@@ -147,6 +147,36 @@ public abstract partial class JsonFailure : IEquatable<JsonFailure>, IStructural
       return Equals(that);
     return false;
   }
+
+  [DebuggerNonUserCode]
+  public bool Equals(JsonFailure obj)
+  {
+    return Equals(obj, LanguagePrimitives.GenericEqualityComparer);
+  }
+
+  [DebuggerNonUserCode]
+  public bool Equals(object obj, IEqualityComparer comp)
+  {
+    // Failures of different cases are never equal; within a case every field is compared, in the
+    // same positions, so swapped sides of a PairedFailures are unequal, as their hashes are.
+    if (!(obj is JsonFailure that) || Tag != that.Tag)
+      return false;
+    switch (Tag)
+    {
+      case 1:
+        return ((JsonFailure.SingleFailure) this)._jFail.Equals(((JsonFailure.SingleFailure) that)._jFail, comp);
+      case 2:
+        JsonFailure.PairedFailures pairedFailures = (JsonFailure.PairedFailures) this;
+        JsonFailure.PairedFailures thatPaired = (JsonFailure.PairedFailures) that;
+        return pairedFailures._leftFail.Equals(thatPaired._leftFail, comp) && pairedFailures._rightFail.Equals(thatPaired._rightFail, comp);
+      case 3:
+        return ((JsonFailure.MultipleFailures) this)._jFails.Equals(((JsonFailure.MultipleFailures) that)._jFails, comp);
+      default:
+        JsonFailure.Tagged tagged = (JsonFailure.Tagged) this;
+        JsonFailure.Tagged thatTagged = (JsonFailure.Tagged) that;
+        return tagged._tag.Equals(thatTagged._tag, comp) && tagged._jFail.Equals(thatTagged._jFail, comp);
+    }
+  }
   
   [Serializable]
   [SpecialName]

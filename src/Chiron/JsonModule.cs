@@ -114,7 +114,7 @@ namespace Chiron
         case 4:
           return (object) true;
         case 5:
-          return (object) true;
+          return (object) false;
         case 6:
           return (object) null;
         case 3:

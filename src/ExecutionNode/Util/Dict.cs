@@ -43,6 +43,17 @@ namespace ExecutionNode.Util
     public static ConcurrentDictionary<a, u> mapValue<v, u, a>(FSharpFunc<v, u> mapper, ConcurrentDictionary<a, v> d)
         => conCurOfSeq(toSeq(d).Select(_ => new Tuple<a, u>(_.Item1, mapper.Invoke(_.Item2))));
 
+    /// <summary>
+    /// A key that repeats in s keeps the last value given for it.
+    /// </summary>
+    public static ConcurrentDictionary<k, v> conCurOfSeq<k, v>(IEnumerable<Tuple<k, v>> s)
+    {
+      var d = new ConcurrentDictionary<k, v>();
+      foreach (var _ in s)
+        d[_.Item1] = _.Item2;
+      return d;
+    }
+
     public static ConcurrentDictionary<j, u> choose2Dict<k, v, j, u>(FSharpFunc<Tuple<k, v>, FSharpOption<Tuple<j, u>>> filter, ConcurrentDictionary<k, v> d)
         => conCurOfSeq(SeqModule.Choose(filter, toSeq(d)));
   }
