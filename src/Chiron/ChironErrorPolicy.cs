@@ -60,12 +60,12 @@ public sealed class ChironErrorPolicy : IEquatable<ChironErrorPolicy>, IStructur
   [DebuggerNonUserCode]
   internal object __DebugDisplay()
   {
-    return ExtraTopLevelOperators.PrintFormatToString(new PrintfFormat<FSharpFunc<ChironErrorPolicy, string>, Unit, string, string, string>("%+0.8A")).Invoke((ChironErrorPolicy) this);
+    return ExtraTopLevelOperators.PrintFormatToString(new PrintfFormat<FSharpFunc<ChironErrorPolicy, string>, Unit, string, string, string>("%+0.8A")).Invoke(this);
   }
 
   public override string ToString()
   {
-    return ExtraTopLevelOperators.PrintFormatToString(new PrintfFormat<FSharpFunc<ChironErrorPolicy, string>, Unit, string, string, ChironErrorPolicy>("%+A")).Invoke((ChironErrorPolicy) this);
+    return ExtraTopLevelOperators.PrintFormatToString(new PrintfFormat<FSharpFunc<ChironErrorPolicy, string>, Unit, string, string, ChironErrorPolicy>("%+A")).Invoke(this);
   }
 
   [DebuggerNonUserCode]
@@ -108,7 +108,7 @@ public sealed class ChironErrorPolicy : IEquatable<ChironErrorPolicy>, IStructur
     ChironErrorPolicy thatObj = (ChironErrorPolicy) obj;
     if (this != null)
     {
-      if ((ChironErrorPolicy) obj != null)
+      if (thatObj != null)
       {
         int tag1 = _tag;
         int tag2 = thatObj._tag;
@@ -120,7 +120,7 @@ public sealed class ChironErrorPolicy : IEquatable<ChironErrorPolicy>, IStructur
       else
         return 1;
     }
-    else if ((ChironErrorPolicy) obj != null)
+    else if (thatObj != null)
       return -1;
     else
       return 0;

@@ -29,17 +29,17 @@ namespace Chiron
     }
 
     [CompilationMapping(SourceConstructFlags.UnionCase, 0)]
-    public static Json NewObject(JsonObject _properties) => (Json) new Json.Object(_properties);
+    public static Json NewObject(JsonObject _properties) => new Json.Object(_properties);
 
     [CompilationMapping(SourceConstructFlags.UnionCase, 1)]
-    public static Json NewArray(FSharpList<Json> _elements) => (Json) new Json.Array(_elements);
+    public static Json NewArray(FSharpList<Json> _elements) => new Json.Array(_elements);
 
     [CompilationMapping(SourceConstructFlags.UnionCase, 2)]
-    public static Json NewString(string _str) => (Json) new Json.String(_str);
+    public static Json NewString(string _str) => new Json.String(_str);
 
     /// <summary>The number is kept as its text, so no precision is lost.</summary>
     [CompilationMapping(SourceConstructFlags.UnionCase, 3)]
-    public static Json NewNumber(string _number) => (Json) new Json.Number(_number);
+    public static Json NewNumber(string _number) => new Json.Number(_number);
 
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
     public static Json True

@@ -31,14 +31,14 @@ public abstract partial class JsonFailure : IEquatable<JsonFailure>, IStructural
   }
   
   [CompilationMapping(SourceConstructFlags.UnionCase, 0)]
-  public static JsonFailure NewTagged(JsonFailureTag _tag, JsonFailure _jFail) => (JsonFailure) new JsonFailure.Tagged(_tag, _jFail);
+  public static JsonFailure NewTagged(JsonFailureTag _tag, JsonFailure _jFail) => new JsonFailure.Tagged(_tag, _jFail);
 
   [DebuggerBrowsable(DebuggerBrowsableState.Never)]
   [DebuggerNonUserCode]
   public bool IsTagged => Tag == 0;
 
   [CompilationMapping(SourceConstructFlags.UnionCase, 1)]
-  public static JsonFailure NewSingleFailure(JsonFailureReason _jFail) => (JsonFailure) new JsonFailure.SingleFailure(_jFail);
+  public static JsonFailure NewSingleFailure(JsonFailureReason _jFail) => new JsonFailure.SingleFailure(_jFail);
 
   [DebuggerBrowsable(DebuggerBrowsableState.Never)]
   [DebuggerNonUserCode]
@@ -52,7 +52,7 @@ public abstract partial class JsonFailure : IEquatable<JsonFailure>, IStructural
     JsonFailure _leftFail,
     JsonFailure _rightFail)
   {
-    return (JsonFailure) new JsonFailure.PairedFailures(_leftFail, _rightFail);
+    return new JsonFailure.PairedFailures(_leftFail, _rightFail);
   }
 
   [DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -60,7 +60,7 @@ public abstract partial class JsonFailure : IEquatable<JsonFailure>, IStructural
   public bool IsPairedFailures => Tag == 2;
 
   [CompilationMapping(SourceConstructFlags.UnionCase, 3)]
-  public static JsonFailure NewMultipleFailures(FSharpList<JsonFailure> _jFails) => (JsonFailure) new JsonFailure.MultipleFailures(_jFails);
+  public static JsonFailure NewMultipleFailures(FSharpList<JsonFailure> _jFails) => new JsonFailure.MultipleFailures(_jFails);
 
   [DebuggerBrowsable(DebuggerBrowsableState.Never)]
   [DebuggerNonUserCode]
@@ -75,14 +75,14 @@ public abstract partial class JsonFailure : IEquatable<JsonFailure>, IStructural
   internal object __DebugDisplay()
   {
     // Compact structured text shown in the debugger window through the DebuggerDisplay attribute.
-    return ExtraTopLevelOperators.PrintFormatToString(new PrintfFormat<FSharpFunc<JsonFailure, string>, Unit, string, string, string>("%+0.8A")).Invoke((JsonFailure) this);
+    return ExtraTopLevelOperators.PrintFormatToString(new PrintfFormat<FSharpFunc<JsonFailure, string>, Unit, string, string, string>("%+0.8A")).Invoke(this);
   }
 
   public override string ToString()
   {
     // Full structured formatting that includes every nested failure, so the text grows with the
     // depth of the failure tree.
-    return ExtraTopLevelOperators.PrintFormatToString(new PrintfFormat<FSharpFunc<JsonFailure, string>, Unit, string, string, JsonFailure>("%+A")).Invoke((JsonFailure) this);
+    return ExtraTopLevelOperators.PrintFormatToString(new PrintfFormat<FSharpFunc<JsonFailure, string>, Unit, string, string, JsonFailure>("%+A")).Invoke(this);
   }
 
   [DebuggerNonUserCode]

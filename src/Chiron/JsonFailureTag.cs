@@ -165,7 +165,7 @@ namespace Chiron
 
                 if (obj3 is JsonFailureTag.ChoiceTag)
                 {
-                    uint num5 = ((JsonFailureTag.ChoiceTag) (object) this)._choice;
+                    uint num5 = ((JsonFailureTag.ChoiceTag) this)._choice;
                     uint num6 = ((JsonFailureTag.ChoiceTag) obj)._choice;
                     return (num5 > num6 ? 1 : 0) - (num5 < num6 ? 1 : 0);
                 }
@@ -223,7 +223,7 @@ namespace Chiron
 
                 if (obj3 is JsonFailureTag.ChoiceTag)
                 {
-                    uint num5 = ((JsonFailureTag.ChoiceTag) (object) this)._choice;
+                    uint num5 = ((JsonFailureTag.ChoiceTag) this)._choice;
                     uint num6 = ((JsonFailureTag.ChoiceTag) jsonFailureTag)._choice;
                     return (num5 > num6 ? 1 : 0) - (num5 < num6 ? 1 : 0);
                 }
@@ -319,7 +319,7 @@ namespace Chiron
 
                 if (obj3 is JsonFailureTag.ChoiceTag)
                 {
-                    return ((JsonFailureTag.ChoiceTag) (object) this)._choice ==
+                    return ((JsonFailureTag.ChoiceTag) this)._choice ==
                            ((JsonFailureTag.ChoiceTag) jsonFailureTag)._choice;
                 }
             }
@@ -361,7 +361,7 @@ namespace Chiron
 
                 if (obj3 is JsonFailureTag.ChoiceTag)
                 {
-                    return ((JsonFailureTag.ChoiceTag) (object) this)._choice == ((JsonFailureTag.ChoiceTag) obj)._choice;
+                    return ((JsonFailureTag.ChoiceTag) this)._choice == ((JsonFailureTag.ChoiceTag) obj)._choice;
                 }
             }
 

@@ -219,8 +219,8 @@ namespace Chiron
         {
             // A null operand sorts below every case, so CompareTo(null) returns 1, and two nulls
             // compare equal.
-            bool flag = (object)this == null;
-            bool flag2 = (object)obj == null;
+            bool flag = this == null;
+            bool flag2 = obj == null;
             if (flag != flag2)
             {
                 if (!flag)
@@ -261,8 +261,8 @@ namespace Chiron
             // As with CompareTo(object), a non-null argument of another type fails this cast
             // instead of returning a result.
             JsonMemberType jsonMemberType = (JsonMemberType)obj;
-            bool flag = (object)this == null;
-            bool flag2 = (object)jsonMemberType == null;
+            bool flag = this == null;
+            bool flag2 = jsonMemberType == null;
             if (flag != flag2)
             {
                 if (!flag)
@@ -303,9 +303,9 @@ namespace Chiron
         [DebuggerNonUserCode]
         public bool Equals(object obj, IEqualityComparer comp)
         {
-            if ((object)this == null)
+            if (this == null)
             {
-                return (object)obj == null;
+                return obj == null;
             }
             // A foreign type, or a null, gives false rather than throwing, unlike the comparison
             // methods.
@@ -321,11 +321,11 @@ namespace Chiron
         [DebuggerNonUserCode]
         public bool Equals(JsonMemberType obj)
         {
-            if ((object)this == null)
+            if (this == null)
             {
-                return (object)obj == null;
+                return obj == null;
             }
-            if ((object)obj != null)
+            if (obj != null)
             {
                 int tag = obj._tag;
                 return _tag == tag;

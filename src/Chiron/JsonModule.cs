@@ -22,7 +22,7 @@ namespace Chiron
         if (!(a._properties is JsonObject.ReadObject))
         {
           propList = ((JsonObject.WriteObject) a._properties)._propList;
-          return new FSharpMap<string, Json>((IEnumerable<Tuple<string, Json>>) propList);
+          return new FSharpMap<string, Json>(propList);
         }
         // A read-side object already holds a map, and that same map is returned.
         FSharpMap<string, Json> fsharpMap =((JsonObject.ReadObject) a._properties)._propMap;
@@ -64,7 +64,7 @@ namespace Chiron
       // Walks the keys left to right through nested objects, e.g. ["a"; "b"] reads j.a.b. An empty
       // key list returns j itself. A missing key throws KeyNotFoundException, and a step that
       // lands on a non-object fails inside jmap.
-      return ListModule.Fold<string, Json>((FSharpFunc<Json, FSharpFunc<string, Json>>) new JsonModule.IndexFolder(), j, idx);
+      return ListModule.Fold<string, Json>(new JsonModule.IndexFolder(), j, idx);
     }
 
     /// <summary>
@@ -80,9 +80,9 @@ namespace Chiron
         // give None.
         if (int.TryParse(number._number, out result))
           return FSharpOption<int>.Some(result);
-        return (FSharpOption<int>) null;
+        return null;
       }
-      return (FSharpOption<int>) null;
+      return null;
     }
 
     /// <summary>
@@ -104,25 +104,25 @@ namespace Chiron
             v1 = ((JsonObject.WriteObject) a._properties)._propList;
             // Going through an F# map first collapses repeated keys, with the last one winning, so
             // the dictionary constructor never sees a duplicate key.
-            return (object) new ConcurrentDictionary<string, object>((IEnumerable<KeyValuePair<string, object>>) MapModule.OfSeq<string, object>(SeqModule.Map<Tuple<string, Json>, Tuple<string, object>>((FSharpFunc<Tuple<string, Json>, Tuple<string, object>>) new JsonModule.PropertyValueMapper(), (IEnumerable<Tuple<string, Json>>) v1)));
+            return new ConcurrentDictionary<string, object>(MapModule.OfSeq<string, object>(SeqModule.Map<Tuple<string, Json>, Tuple<string, object>>(new JsonModule.PropertyValueMapper(), v1)));
           }
           v = ((JsonObject.ReadObject) a._properties)._propMap;
-          return (object) new ConcurrentDictionary<string, object>((IEnumerable<KeyValuePair<string, object>>) MapModule.OfSeq<string, object>(SeqModule.Map<KeyValuePair<string, Json>, Tuple<string, object>>((FSharpFunc<KeyValuePair<string, Json>, Tuple<string, object>>) new JsonModule.KeyValueMapper(), (IEnumerable<KeyValuePair<string, Json>>) v)));
+          return new ConcurrentDictionary<string, object>(MapModule.OfSeq<string, object>(SeqModule.Map<KeyValuePair<string, Json>, Tuple<string, object>>(new JsonModule.KeyValueMapper(), v)));
         case 1:
         default:
-          return (object) ArrayModule.OfList<object>(ListModule.Map<Json, object>((FSharpFunc<Json, object>) new JsonModule.ValueMapper(), ((Json.Array) @this)._elements));
+          return ArrayModule.OfList<object>(ListModule.Map<Json, object>(new JsonModule.ValueMapper(), ((Json.Array) @this)._elements));
         case 4:
-          return (object) true;
+          return true;
         case 5:
-          return (object) false;
+          return false;
         case 6:
-          return (object) null;
+          return null;
         case 3:
           // The number's text is returned unparsed, so no precision is lost and callers choose the
           // numeric type.
-          return (object) ((Json.Number) @this)._number;
+          return ((Json.Number) @this)._number;
         case 2:
-          return (object) ((Json.String) @this)._str;
+          return ((Json.String) @this)._str;
       }
     }
 

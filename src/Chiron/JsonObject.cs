@@ -20,10 +20,10 @@ public abstract class JsonObject
   }
 
   [CompilationMapping(SourceConstructFlags.UnionCase, 0)]
-  public static JsonObject NewWriteObject(FSharpList<Tuple<string, Json>> _propList) => (JsonObject) new JsonObject.WriteObject(_propList);
+  public static JsonObject NewWriteObject(FSharpList<Tuple<string, Json>> _propList) => new JsonObject.WriteObject(_propList);
 
   [CompilationMapping(SourceConstructFlags.UnionCase, 1)]
-  public static JsonObject NewReadObject(FSharpMap<string, Json> _propMap) => (JsonObject) new JsonObject.ReadObject(_propMap);
+  public static JsonObject NewReadObject(FSharpMap<string, Json> _propMap) => new JsonObject.ReadObject(_propMap);
 
   [DebuggerBrowsable(DebuggerBrowsableState.Never)]
   [DebuggerNonUserCode]
