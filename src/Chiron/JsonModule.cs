@@ -16,18 +16,14 @@ namespace Chiron
       if (j.Tag == 0)
       {
         Json.Object a = (Json.Object) j;
-        FSharpList<Tuple<string, Json>> propList;
         // A write-side object keeps its members as a list, so a new map is built from it; if a key
         // repeats, the later entry wins.
         if (!(a._properties is JsonObject.ReadObject))
         {
-          propList = ((JsonObject.WriteObject) a._properties)._propList;
-          return new FSharpMap<string, Json>(propList);
+          return new FSharpMap<string, Json>(((JsonObject.WriteObject) a._properties)._propList);
         }
         // A read-side object already holds a map, and that same map is returned.
-        FSharpMap<string, Json> fsharpMap =((JsonObject.ReadObject) a._properties)._propMap;
-
-        return fsharpMap;
+        return ((JsonObject.ReadObject) a._properties)._propMap;
       }
       // Throws with a message that prints the offending value, so a wrong kind never yields a
       // default.
@@ -91,23 +87,17 @@ namespace Chiron
     /// </summary>
     public static object jsonValue(Json @this)
     {
-      Json.Object a;
-      FSharpMap<string, Json> v;
-      FSharpList<Tuple<string, Json>> v1;
-
       switch (@this.Tag)
       {
         case 0:
-          a = (Json.Object) @this;
+          Json.Object a = (Json.Object) @this;
           if (!(a._properties is JsonObject.ReadObject))
           {
-            v1 = ((JsonObject.WriteObject) a._properties)._propList;
             // Going through an F# map first collapses repeated keys, with the last one winning, so
             // the dictionary constructor never sees a duplicate key.
-            return new ConcurrentDictionary<string, object>(MapModule.OfSeq<string, object>(SeqModule.Map<Tuple<string, Json>, Tuple<string, object>>(new JsonModule.PropertyValueMapper(), v1)));
+            return new ConcurrentDictionary<string, object>(MapModule.OfSeq<string, object>(SeqModule.Map<Tuple<string, Json>, Tuple<string, object>>(new JsonModule.PropertyValueMapper(), ((JsonObject.WriteObject) a._properties)._propList)));
           }
-          v = ((JsonObject.ReadObject) a._properties)._propMap;
-          return new ConcurrentDictionary<string, object>(MapModule.OfSeq<string, object>(SeqModule.Map<KeyValuePair<string, Json>, Tuple<string, object>>(new JsonModule.KeyValueMapper(), v)));
+          return new ConcurrentDictionary<string, object>(MapModule.OfSeq<string, object>(SeqModule.Map<KeyValuePair<string, Json>, Tuple<string, object>>(new JsonModule.KeyValueMapper(), ((JsonObject.ReadObject) a._properties)._propMap)));
         case 1:
         default:
           return ArrayModule.OfList<object>(ListModule.Map<Json, object>(new JsonModule.ValueMapper(), ((Json.Array) @this)._elements));
@@ -154,9 +144,7 @@ namespace Chiron
     {
       public override Tuple<string, object> Invoke(Tuple<string, Json> tupledArg)
       {
-        string item1 = tupledArg.Item1;
-        Json json = tupledArg.Item2;
-        return new Tuple<string, object>(item1, JsonModule.jsonValue(json));
+        return new Tuple<string, object>(tupledArg.Item1, JsonModule.jsonValue(tupledArg.Item2));
       }
 
       internal static readonly JsonModule.PropertyValueMapper Instance = new JsonModule.PropertyValueMapper();
