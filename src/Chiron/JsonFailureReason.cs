@@ -38,8 +38,7 @@ namespace Chiron
             [DebuggerNonUserCode]
             get
             {
-                object obj = this;
-                return obj is JsonFailureReason.TypeMismatch ? 1 : 0;
+                return this is JsonFailureReason.TypeMismatch ? 1 : 0;
             }
         }
 
@@ -60,8 +59,7 @@ namespace Chiron
         [DebuggerNonUserCode]
         public int GetHashCode(IEqualityComparer comp)
         {
-            object obj1 = this;
-            if (obj1 is JsonFailureReason.TypeMismatch)
+            if (this is JsonFailureReason.TypeMismatch)
             {
                 JsonFailureReason.TypeMismatch objectValue1 = (JsonFailureReason.TypeMismatch) this;
                 int num1 = 1;
@@ -92,8 +90,7 @@ namespace Chiron
                 return false;
             }
 
-            object obj1 = this;
-            if (obj1 is JsonFailureReason.TypeMismatch)
+            if (this is JsonFailureReason.TypeMismatch)
             {
                 JsonFailureReason.TypeMismatch objectValue1 = (JsonFailureReason.TypeMismatch) this;
                 JsonFailureReason.TypeMismatch objectValue2 = (JsonFailureReason.TypeMismatch) jsonFailureReason;

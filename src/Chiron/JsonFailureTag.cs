@@ -52,8 +52,7 @@ namespace Chiron
             [DebuggerNonUserCode]
             get
             {
-                object obj = this;
-                return obj is JsonFailureTag.PropertyTag;
+                return this is JsonFailureTag.PropertyTag;
             }
         }
 
@@ -64,8 +63,7 @@ namespace Chiron
             [DebuggerNonUserCode]
             get
             {
-                object obj = this;
-                return obj is JsonFailureTag.IndexTag;
+                return this is JsonFailureTag.IndexTag;
             }
         }
 
@@ -76,8 +74,7 @@ namespace Chiron
             [DebuggerNonUserCode]
             get
             {
-                object obj = this;
-                return obj is JsonFailureTag.ChoiceTag;
+                return this is JsonFailureTag.ChoiceTag;
             }
         }
 
@@ -88,11 +85,10 @@ namespace Chiron
             [DebuggerNonUserCode]
             get
             {
-                object obj = this;
                 // Gives 0 for PropertyTag, 1 for IndexTag and 2 for ChoiceTag, the same numbers
                 // the comparison and the hash use. Anything that is neither a ChoiceTag nor an
                 // IndexTag reads as 0.
-                return obj is JsonFailureTag.ChoiceTag ? 2 : obj is JsonFailureTag.IndexTag ? 1 : 0;
+                return this is JsonFailureTag.ChoiceTag ? 2 : this is JsonFailureTag.IndexTag ? 1 : 0;
             }
         }
 
@@ -138,23 +134,20 @@ namespace Chiron
                 return 1;
             }
 
-            object obj1 = this;
             // Tags order first by case, whatever their payloads: every PropertyTag sorts before
             // every IndexTag, and every IndexTag before every ChoiceTag. Keep this numbering in
             // step with Tag.
-            int num1 = obj1 is JsonFailureTag.ChoiceTag ? 2 : (obj1 is JsonFailureTag.IndexTag ? 1 : 0);
-            object obj2 = obj;
-            int num2 = obj2 is JsonFailureTag.ChoiceTag ? 2 : (obj2 is JsonFailureTag.IndexTag ? 1 : 0);
+            int num1 = this is JsonFailureTag.ChoiceTag ? 2 : (this is JsonFailureTag.IndexTag ? 1 : 0);
+            int num2 = obj is JsonFailureTag.ChoiceTag ? 2 : (obj is JsonFailureTag.IndexTag ? 1 : 0);
             if (num1 != num2)
             {
                 // Case numbers run from 0 to 2, so this difference cannot overflow.
                 return num1 - num2;
             }
 
-            object obj3 = this;
-            if (!(obj3 is JsonFailureTag.PropertyTag))
+            if (!(this is JsonFailureTag.PropertyTag))
             {
-                if (obj3 is JsonFailureTag.IndexTag)
+                if (this is JsonFailureTag.IndexTag)
                 {
                     uint num3 = ((JsonFailureTag.IndexTag) this)._index;
                     uint num4 = ((JsonFailureTag.IndexTag) obj)._index;
@@ -163,7 +156,7 @@ namespace Chiron
                     return (num3 > num4 ? 1 : 0) - (num3 < num4 ? 1 : 0);
                 }
 
-                if (obj3 is JsonFailureTag.ChoiceTag)
+                if (this is JsonFailureTag.ChoiceTag)
                 {
                     uint num5 = ((JsonFailureTag.ChoiceTag) this)._choice;
                     uint num6 = ((JsonFailureTag.ChoiceTag) obj)._choice;
@@ -202,26 +195,23 @@ namespace Chiron
                 return 1;
             }
 
-            object obj1 = this;
-            int num1 = obj1 is JsonFailureTag.ChoiceTag ? 2 : (obj1 is JsonFailureTag.IndexTag ? 1 : 0);
-            object obj2 = jsonFailureTag;
-            int num2 = obj2 is JsonFailureTag.ChoiceTag ? 2 : (obj2 is JsonFailureTag.IndexTag ? 1 : 0);
+            int num1 = this is JsonFailureTag.ChoiceTag ? 2 : (this is JsonFailureTag.IndexTag ? 1 : 0);
+            int num2 = jsonFailureTag is JsonFailureTag.ChoiceTag ? 2 : (jsonFailureTag is JsonFailureTag.IndexTag ? 1 : 0);
             if (num1 != num2)
             {
                 return num1 - num2;
             }
 
-            object obj3 = this;
-            if (!(obj3 is JsonFailureTag.PropertyTag))
+            if (!(this is JsonFailureTag.PropertyTag))
             {
-                if (obj3 is JsonFailureTag.IndexTag)
+                if (this is JsonFailureTag.IndexTag)
                 {
                     uint num3 = ((JsonFailureTag.IndexTag) this)._index;
                     uint num4 = ((JsonFailureTag.IndexTag) jsonFailureTag)._index;
                     return (num3 > num4 ? 1 : 0) - (num3 < num4 ? 1 : 0);
                 }
 
-                if (obj3 is JsonFailureTag.ChoiceTag)
+                if (this is JsonFailureTag.ChoiceTag)
                 {
                     uint num5 = ((JsonFailureTag.ChoiceTag) this)._choice;
                     uint num6 = ((JsonFailureTag.ChoiceTag) jsonFailureTag)._choice;
@@ -241,10 +231,9 @@ namespace Chiron
                 return 0;
             }
 
-            object obj1 = this;
-            if (!(obj1 is JsonFailureTag.PropertyTag))
+            if (!(this is JsonFailureTag.PropertyTag))
             {
-                if (obj1 is JsonFailureTag.IndexTag)
+                if (this is JsonFailureTag.IndexTag)
                 {
                     JsonFailureTag.IndexTag objectValue2 = (JsonFailureTag.IndexTag) this;
                     int num3 = 1;
@@ -255,7 +244,7 @@ namespace Chiron
                     return h2;
                 }
 
-                if (obj1 is JsonFailureTag.ChoiceTag)
+                if (this is JsonFailureTag.ChoiceTag)
                 {
                     JsonFailureTag.ChoiceTag objectValue1 = (JsonFailureTag.ChoiceTag) this;
                     int num2 = 2;
@@ -299,25 +288,22 @@ namespace Chiron
                 return false;
             }
 
-            object obj1 = this;
-            int num1 = obj1 is JsonFailureTag.ChoiceTag ? 2 : (obj1 is JsonFailureTag.IndexTag ? 1 : 0);
-            object obj2 = jsonFailureTag;
-            int num2 = obj2 is JsonFailureTag.ChoiceTag ? 2 : (obj2 is JsonFailureTag.IndexTag ? 1 : 0);
+            int num1 = this is JsonFailureTag.ChoiceTag ? 2 : (this is JsonFailureTag.IndexTag ? 1 : 0);
+            int num2 = jsonFailureTag is JsonFailureTag.ChoiceTag ? 2 : (jsonFailureTag is JsonFailureTag.IndexTag ? 1 : 0);
             // Tags of different cases are never equal, even when they carry the same number.
             if (num1 != num2)
             {
                 return false;
             }
 
-            object obj3 = this;
-            if (!(obj3 is JsonFailureTag.PropertyTag))
+            if (!(this is JsonFailureTag.PropertyTag))
             {
-                if (obj3 is JsonFailureTag.IndexTag)
+                if (this is JsonFailureTag.IndexTag)
                 {
                     return ((JsonFailureTag.IndexTag) this)._index == ((JsonFailureTag.IndexTag) jsonFailureTag)._index;
                 }
 
-                if (obj3 is JsonFailureTag.ChoiceTag)
+                if (this is JsonFailureTag.ChoiceTag)
                 {
                     return ((JsonFailureTag.ChoiceTag) this)._choice ==
                            ((JsonFailureTag.ChoiceTag) jsonFailureTag)._choice;
@@ -342,24 +328,21 @@ namespace Chiron
                 return false;
             }
 
-            object obj1 = this;
-            int num1 = obj1 is JsonFailureTag.ChoiceTag ? 2 : (obj1 is JsonFailureTag.IndexTag ? 1 : 0);
-            object obj2 = obj;
-            int num2 = obj2 is JsonFailureTag.ChoiceTag ? 2 : (obj2 is JsonFailureTag.IndexTag ? 1 : 0);
+            int num1 = this is JsonFailureTag.ChoiceTag ? 2 : (this is JsonFailureTag.IndexTag ? 1 : 0);
+            int num2 = obj is JsonFailureTag.ChoiceTag ? 2 : (obj is JsonFailureTag.IndexTag ? 1 : 0);
             if (num1 != num2)
             {
                 return false;
             }
 
-            object obj3 = this;
-            if (!(obj3 is JsonFailureTag.PropertyTag))
+            if (!(this is JsonFailureTag.PropertyTag))
             {
-                if (obj3 is JsonFailureTag.IndexTag)
+                if (this is JsonFailureTag.IndexTag)
                 {
                     return ((JsonFailureTag.IndexTag) this)._index == ((JsonFailureTag.IndexTag) obj)._index;
                 }
 
-                if (obj3 is JsonFailureTag.ChoiceTag)
+                if (this is JsonFailureTag.ChoiceTag)
                 {
                     return ((JsonFailureTag.ChoiceTag) this)._choice == ((JsonFailureTag.ChoiceTag) obj)._choice;
                 }
