@@ -61,17 +61,17 @@ namespace Chiron
         {
             if (this is JsonFailureReason.TypeMismatch)
             {
-                JsonFailureReason.TypeMismatch objectValue1 = (JsonFailureReason.TypeMismatch) this;
+                JsonFailureReason.TypeMismatch typeMismatch = (JsonFailureReason.TypeMismatch) this;
                 int num1 = 1;
                 // The actual kind is hashed first and seeds the expected one, so swapping the two
                 // changes the hash.
-                num1 = -1640531527 + (objectValue1._actual.GetHashCode(comp) + ((num1 << 6) + (num1 >> 2)));
-                return -1640531527 + (objectValue1._expected.GetHashCode(comp) + ((num1 << 6) + (num1 >> 2)));
+                num1 = -1640531527 + (typeMismatch._actual.GetHashCode(comp) + ((num1 << 6) + (num1 >> 2)));
+                return -1640531527 + (typeMismatch._expected.GetHashCode(comp) + ((num1 << 6) + (num1 >> 2)));
             }
 
-            string obj2 = ((JsonFailureReason.PropertyNotFound) this)._propertyName;
+            string propertyName = ((JsonFailureReason.PropertyNotFound) this)._propertyName;
             // Case number 0 adds nothing, and a null name counts as 0.
-            return -1640531527 + (obj2 != null ? obj2.GetHashCode() : 0);
+            return -1640531527 + (propertyName != null ? propertyName.GetHashCode() : 0);
         }
 
         [DebuggerNonUserCode]
@@ -92,10 +92,10 @@ namespace Chiron
 
             if (this is JsonFailureReason.TypeMismatch)
             {
-                JsonFailureReason.TypeMismatch objectValue1 = (JsonFailureReason.TypeMismatch) this;
-                JsonFailureReason.TypeMismatch objectValue2 = (JsonFailureReason.TypeMismatch) jsonFailureReason;
-                return objectValue1._expected.Equals(objectValue2._expected, comp) &&
-                       objectValue1._actual.Equals(objectValue2._actual, comp);
+                JsonFailureReason.TypeMismatch typeMismatch = (JsonFailureReason.TypeMismatch) this;
+                JsonFailureReason.TypeMismatch thatTypeMismatch = (JsonFailureReason.TypeMismatch) jsonFailureReason;
+                return typeMismatch._expected.Equals(thatTypeMismatch._expected, comp) &&
+                       typeMismatch._actual.Equals(thatTypeMismatch._actual, comp);
             }
 
             // Names match ordinally, and two null names count as equal.

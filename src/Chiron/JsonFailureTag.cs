@@ -235,35 +235,30 @@ namespace Chiron
             {
                 if (this is JsonFailureTag.IndexTag)
                 {
-                    JsonFailureTag.IndexTag objectValue2 = (JsonFailureTag.IndexTag) this;
+                    JsonFailureTag.IndexTag indexTag = (JsonFailureTag.IndexTag) this;
                     int num3 = 1;
                     // Case number 1 adds (1 << 6) + (1 >> 2) = 64, so index 5 hashes to
                     // -1640531527 + 5 + 64 = -1640531458. The offset keeps an IndexTag apart from
                     // a ChoiceTag with the same number.
-                    int h2 = -1640531527 + ((int) objectValue2._index + ((num3 << 6) + (num3 >> 2)));
-                    return h2;
+                    return -1640531527 + ((int) indexTag._index + ((num3 << 6) + (num3 >> 2)));
                 }
 
                 if (this is JsonFailureTag.ChoiceTag)
                 {
-                    JsonFailureTag.ChoiceTag objectValue1 = (JsonFailureTag.ChoiceTag) this;
+                    JsonFailureTag.ChoiceTag choiceTag = (JsonFailureTag.ChoiceTag) this;
                     int num2 = 2;
                     // Case number 2 adds (2 << 6) + (2 >> 2) = 128, so choice 5 hashes to
                     // -1640531527 + 5 + 128 = -1640531394.
-                    int h1 = -1640531527 + ((int) objectValue1._choice + ((num2 << 6) + (num2 >> 2)));
-                    return h1;
+                    return -1640531527 + ((int) choiceTag._choice + ((num2 << 6) + (num2 >> 2)));
                 }
             }
 
-            JsonFailureTag.PropertyTag objectValue = (JsonFailureTag.PropertyTag) this;
             int num = 0;
-            int num1 = -1640531527;
-            string obj2 = objectValue._propertyName;
-            int hashCode = obj2 != null ? obj2.GetHashCode() : 0;
+            string propertyName = ((JsonFailureTag.PropertyTag) this)._propertyName;
+            int hashCode = propertyName != null ? propertyName.GetHashCode() : 0;
             // Case number 0 adds nothing, so the hash is -1640531527 plus the name's own hash. A
             // null name counts as 0.
-            int h = num1 + (hashCode + ((num << 6) + (num >> 2)));
-            return h;
+            return -1640531527 + (hashCode + ((num << 6) + (num >> 2)));
         }
 
         [DebuggerNonUserCode]
