@@ -77,12 +77,10 @@ public sealed class ChironErrorPolicy : IEquatable<ChironErrorPolicy>, IStructur
       {
         // Ordering follows the tag, so StopOnFirstError (0) sorts before ContinueOnError (1). For
         // example, 0 - 1 = -1. A null argument sorts before any policy.
-        int tag1 = _tag;
-        int tag2 = obj._tag;
-        if (tag1 == tag2)
+        if (_tag == obj._tag)
           return 0;
         else
-          return tag1 - tag2;
+          return _tag - obj._tag;
       }
       else
         return 1;
@@ -110,12 +108,10 @@ public sealed class ChironErrorPolicy : IEquatable<ChironErrorPolicy>, IStructur
     {
       if (thatObj != null)
       {
-        int tag1 = _tag;
-        int tag2 = thatObj._tag;
-        if (tag1 == tag2)
+        if (_tag == thatObj._tag)
           return 0;
         else
-          return tag1 - tag2;
+          return _tag - thatObj._tag;
       }
       else
         return 1;
@@ -150,9 +146,7 @@ public sealed class ChironErrorPolicy : IEquatable<ChironErrorPolicy>, IStructur
     {
       if (obj is ChironErrorPolicy that)
       {
-        int tag1 = _tag;
-        int tag2 = that._tag;
-        return tag1 == tag2;
+        return _tag == that._tag;
       }
       else
         return false;
@@ -168,9 +162,7 @@ public sealed class ChironErrorPolicy : IEquatable<ChironErrorPolicy>, IStructur
     {
       if (obj != null)
       {
-        int tag1 = _tag;
-        int tag2 = obj._tag;
-        return tag1 == tag2;
+        return _tag == obj._tag;
       }
       else
         return false;

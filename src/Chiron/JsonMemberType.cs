@@ -234,14 +234,12 @@ namespace Chiron
                 {
                     return 0;
                 }
-                int tag = obj._tag;
-                int tag2 = _tag;
-                if (tag2 != tag)
+                if (_tag != obj._tag)
                 {
                     // Tags stay within 0 to 5, so the difference cannot overflow and has the sign
                     // of the ordering. For example, Null against Object gives 5 - 0 = 5, so Object
                     // sorts first.
-                    return tag2 - tag;
+                    return _tag - obj._tag;
                 }
                 return 0;
             }
@@ -276,11 +274,9 @@ namespace Chiron
                 {
                     return 0;
                 }
-                int tag = jsonMemberType._tag;
-                int tag2 = _tag;
-                if (tag2 != tag)
+                if (_tag != jsonMemberType._tag)
                 {
-                    return tag2 - tag;
+                    return _tag - jsonMemberType._tag;
                 }
                 return 0;
             }
@@ -312,8 +308,7 @@ namespace Chiron
             JsonMemberType jsonMemberType = obj as JsonMemberType;
             if (jsonMemberType != null)
             {
-                int tag = jsonMemberType._tag;
-                return _tag == tag;
+                return _tag == jsonMemberType._tag;
             }
             return false;
         }
@@ -327,8 +322,7 @@ namespace Chiron
             }
             if (obj != null)
             {
-                int tag = obj._tag;
-                return _tag == tag;
+                return _tag == obj._tag;
             }
             return false;
         }
