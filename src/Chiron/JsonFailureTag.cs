@@ -135,10 +135,10 @@ namespace Chiron
             }
 
             // Tags order first by case, whatever their payloads: every PropertyTag sorts before
-            // every IndexTag, and every IndexTag before every ChoiceTag. Keep this numbering in
-            // step with Tag.
-            int num1 = this is JsonFailureTag.ChoiceTag ? 2 : (this is JsonFailureTag.IndexTag ? 1 : 0);
-            int num2 = obj is JsonFailureTag.ChoiceTag ? 2 : (obj is JsonFailureTag.IndexTag ? 1 : 0);
+            // every IndexTag, and every IndexTag before every ChoiceTag, as Tag
+            // numbers them.
+            int num1 = Tag;
+            int num2 = obj.Tag;
             if (num1 != num2)
             {
                 // Case numbers run from 0 to 2, so this difference cannot overflow.
@@ -195,8 +195,8 @@ namespace Chiron
                 return 1;
             }
 
-            int num1 = this is JsonFailureTag.ChoiceTag ? 2 : (this is JsonFailureTag.IndexTag ? 1 : 0);
-            int num2 = jsonFailureTag is JsonFailureTag.ChoiceTag ? 2 : (jsonFailureTag is JsonFailureTag.IndexTag ? 1 : 0);
+            int num1 = Tag;
+            int num2 = jsonFailureTag.Tag;
             if (num1 != num2)
             {
                 return num1 - num2;
@@ -283,8 +283,8 @@ namespace Chiron
                 return false;
             }
 
-            int num1 = this is JsonFailureTag.ChoiceTag ? 2 : (this is JsonFailureTag.IndexTag ? 1 : 0);
-            int num2 = jsonFailureTag is JsonFailureTag.ChoiceTag ? 2 : (jsonFailureTag is JsonFailureTag.IndexTag ? 1 : 0);
+            int num1 = Tag;
+            int num2 = jsonFailureTag.Tag;
             // Tags of different cases are never equal, even when they carry the same number.
             if (num1 != num2)
             {
@@ -323,8 +323,8 @@ namespace Chiron
                 return false;
             }
 
-            int num1 = this is JsonFailureTag.ChoiceTag ? 2 : (this is JsonFailureTag.IndexTag ? 1 : 0);
-            int num2 = obj is JsonFailureTag.ChoiceTag ? 2 : (obj is JsonFailureTag.IndexTag ? 1 : 0);
+            int num1 = Tag;
+            int num2 = obj.Tag;
             if (num1 != num2)
             {
                 return false;
